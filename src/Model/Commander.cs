@@ -1198,12 +1198,12 @@ namespace LoaCheck.Model
                             // ComputedGold(1): 1600 and 2400.
                             if (value)
                             {
-                                Character.TotalGold -= 1800;
+                                Character.TotalGold -= 1600;
                                 Character.TotalGold += 2400;
                             }
                             else
                             {
-                                Character.TotalGold += 1800;
+                                Character.TotalGold += 1600;
                                 Character.TotalGold -= 2400;
                             }
 

@@ -382,9 +382,9 @@ namespace LoaCheck.View
 					}
 					else
 					{
-						// The new order becomes the snapshot, and each movable column's position
-						// is recorded. If the header in slot 2 now sits at position 1,
-						// AbyssOrder[2] becomes 1.
+						// The new order becomes the snapshot, and each position records the
+						// XAML column now shown there, as the load reads it. If the header in
+						// slot 2 now sits at position 1, AbyssOrder[0] becomes 3.
 						this.tmpColumns.Clear();
 						for (int i = 0; i < (this.listbox.View as GridView).Columns.Count; i++)
 						{
@@ -399,7 +399,7 @@ namespace LoaCheck.View
 							};
 							if (HeaderToIndex.ContainsKey((this.listbox.View as GridView).Columns[i].Header.ToString()))
 							{
-								this.ContentsOrder.AbyssOrder[HeaderToIndex[(this.listbox.View as GridView).Columns[i].Header.ToString()]] = i;
+								this.ContentsOrder.AbyssOrder[i - 1] = HeaderToIndex[(this.listbox.View as GridView).Columns[i].Header.ToString()] + 1;
 							}
 							this.tmpColumns.Add(temp);
 						}

@@ -1,4 +1,3 @@
-using LoaCheck.Code.Enum;
 using LoaCheck.Model;
 using LoaCheck.ViewModel;
 using System.Windows;

@@ -1,4 +1,3 @@
-using LoaCheck.Code.Enum;
 using LoaCheck.Model;
 using LoaCheck.ViewModel;
 using System.Windows;
@@ -18,6 +17,14 @@ namespace LoaCheck.View
 		public CharacterAdd2()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Hands the class box's key events to the view model, which filters the list.
+        /// </summary>
+        private void ClassBox_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            (DataContext as CharacterAddVM2).KeyBoardDownCommand.Execute(e);
         }
     }
 }

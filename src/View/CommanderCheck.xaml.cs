@@ -269,10 +269,10 @@ namespace LoaCheck.View
                         };
                         if(HeaderToIndex.ContainsKey(((this.listbox.View as GridView).Columns[i].Header).ToString()))
                         {
-                            // Records the current position of each raid, keyed by its slot. For
-                            // example, moving the fourth raid column to position 2 sets
-                            // CommanderOrder[3] = 2.
-                            ContentsOrder.CommanderOrder[HeaderToIndex[((this.listbox.View as GridView).Columns[i].Header).ToString()]] = i;
+                            // Records which raid now sits at each position, as the load reads it:
+                            // the raid's XAML column. For example, moving the fourth raid column
+                            // to position 2 sets CommanderOrder[1] = 4.
+                            ContentsOrder.CommanderOrder[i - 1] = HeaderToIndex[((this.listbox.View as GridView).Columns[i].Header).ToString()] + 1;
                         }
                         tmpColumns.Add(tmp);
                     }

@@ -1,4 +1,3 @@
-using LoaCheck.Manager;
 using LoaCheck.Model;
 using LoaCheck.ViewModel;
 using System.Windows;
@@ -19,6 +18,19 @@ namespace LoaCheck.View
         public CustomCheckList()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// One column for each column of the view model's ColumnConfig, its cells drawn by the
+        /// template its DataTemplate names.
+        /// </summary>
+        private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            gridView.Columns.Clear();
+            if (!(DataContext is CustomCheckListVM customCheckListVM))
+                return;
+            foreach (var column in customCheckListVM.ColumnConfig.Columns)
+                gridView.Columns.Add(new GridViewColumn { Header = column.Header, CellTemplate = (DataTemplate)FindResource(column.DataTemplate) });
         }
     }
 

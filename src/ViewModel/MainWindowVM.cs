@@ -401,6 +401,7 @@ namespace LoaCheck.ViewModel
             if (Expedition.CharacterList.Count != 0)
                 this.CommanderCheckVM.SelecetdCharacter = Expedition.CharacterList[0];
             this.AbyssCheckVM = new AbyssCheckVM(Expedition);
+            this.CustomCheckListVM = new CustomCheckListVM(Expedition);
             string apiKey, characterName, serverName;
             Database.LoadAPI(out apiKey, out characterName, out serverName);
             this.CharacterAddVM = new CharacterAddVM();
@@ -815,8 +816,8 @@ namespace LoaCheck.ViewModel
 
         /// <summary>
         /// Replaces the whole expedition with the pending characters. The static counters and
-        /// stored rows are cleared first, then characters are sorted by level from high to low and
-        /// given priorities 0..n-1. Gold and challenge flags are reset, and the current time is
+        /// stored rows are cleared first, then characters are sorted by level from high to low,
+        /// given priorities 0..n-1 and counted again, so the counters cover the new keys. Gold and challenge flags are reset, and the current time is
         /// saved so the reset thread does not treat this as missed days.
         /// </summary>
         public void SetExpedition()
@@ -831,6 +832,8 @@ namespace LoaCheck.ViewModel
             {
                 characters[i].Priority = i;
                 Expedition.CharacterList.Add(characters[i]);
+                Character.Count++;
+                Character.MaxKey = Math.Max(Character.MaxKey, characters[i].Key);
             }
             characters.Clear();
             _cnt = 0;
