@@ -30,7 +30,7 @@ namespace LoaCheck.View
             if (height > 0)
                 Height = height;
             SizeChanged += (sender, e) => OnSaveHeight?.Invoke(ActualHeight);
-            Closing += (sender, e) => mainWindowVM.Close();
+            Closing += (sender, e) => mainWindowVM.Close(false);
         }
     }
 }
