@@ -49,6 +49,7 @@ namespace LoaCheck.Code.Database
             "ValtanGoldCheck", "VvykasGoldCheck", "KakulSaydonGoldCheck", "BrelshazaGoldCheck", "AkkanGoldCheck",
             "IvoryTowerGoldCheck", "KayangelGoldCheck",
         };
+        static readonly string[] Fields = StateFields.Concat(GoldFields).ToArray();
         static readonly string[] BaseFields = { "Key", "Priority", "Name", "Class", "Level", "IsGoldCheck", "TotalGold" };
 
         static readonly object _lock = new object();
@@ -62,7 +63,7 @@ namespace LoaCheck.Code.Database
             connection.Open();
             if (_createdFor != FilePath)
             {
-                string columns = string.Join(", ", StateFields.Concat(GoldFields).Select(x => "\"" + x + "\" INTEGER"));
+                string columns = string.Join(", ", Fields.Select(x => "\"" + x + "\" INTEGER"));
                 Execute(connection, "CREATE TABLE IF NOT EXISTS Setting (Name TEXT PRIMARY KEY, Value TEXT)");
                 Execute(connection, "CREATE TABLE IF NOT EXISTS \"Character\" (\"Key\" INTEGER PRIMARY KEY, Priority INTEGER, Name TEXT, "
                     + "Class TEXT, Level REAL, IsGoldCheck INTEGER, TotalGold INTEGER, " + columns + ")");
@@ -206,15 +207,14 @@ namespace LoaCheck.Code.Database
 
         static void Save(SqliteConnection connection, Character character)
         {
-            string[] fields = StateFields.Concat(GoldFields).ToArray();
             var values = new List<object> { character.Key, character.Priority, character.Name, character.Class,
                 character.Level, character.IsGoldCheck, character.TotalGold };
-            foreach (string name in fields)
+            foreach (string name in Fields)
             {
                 object owner = Owner(character, name);
                 values.Add(Convert.ToInt64(owner.GetType().GetProperty(name).GetValue(owner)));
             }
-            string names = string.Join(", ", BaseFields.Concat(fields).Select(x => "\"" + x + "\""));
+            string names = string.Join(", ", BaseFields.Concat(Fields).Select(x => "\"" + x + "\""));
             string parameters = string.Join(", ", values.Select((x, i) => "@p" + i));
             Execute(connection, "INSERT OR REPLACE INTO \"Character\" (" + names + ") VALUES (" + parameters + ")", values.ToArray());
         }
