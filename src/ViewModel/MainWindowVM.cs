@@ -422,7 +422,7 @@ namespace LoaCheck.ViewModel
             {
                 bool start = false;
                 // This fixes the stored day stamp once at startup. It rebuilds the last saved date
-                // from the stored month and day, taking the year from now, and rewrites the stamp
+                // from the stored day of the year, taking the year from now, and rewrites the stamp
                 // when that date's day of year differs from the stored one.
                 if(apiKey != "" && apiKey != null)
                 {
@@ -432,7 +432,6 @@ namespace LoaCheck.ViewModel
 
                     DateTime prevDate = new DateTime();
                     prevDate = prevDate.AddYears(nowDate.Year-1);
-                    prevDate = prevDate.AddMonths(prevMonth-1);
                     prevDate = prevDate.AddDays(prevDayOfYear-1);
                     if (prevDate.DayOfYear <= nowDate.DayOfYear)
                     {
