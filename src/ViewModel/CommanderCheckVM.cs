@@ -63,8 +63,10 @@ namespace LoaCheck.ViewModel
         }
         #region Methods
         /// <summary>
-        /// Deletes the selected character from the database and the list, then renumbers the rest
-        /// so Priority runs 0 to Count-1 in list order and rebuilds the shared Count and MaxKey.
+        /// Deletes the selected character from the database, the list and the shared picker list,
+        /// counts it out of GoldCheckCnt when it earned gold, then renumbers the rest so Priority
+        /// runs 0 to Count-1 in list order and rebuilds the shared Count, MaxKey and the roster's
+        /// TotalGold from the characters left.
         /// </summary>
         public void DeleteMethod(object sender)
         {
@@ -74,15 +76,21 @@ namespace LoaCheck.ViewModel
             if (SelecetdCharacter != null)
             {
                 // The database row is removed before the list entry; both use the same selected
-                // instance.
+                // instance, kept here since the grid clears the selection once the row is gone.
+                Character character = SelecetdCharacter;
                 Database.deleteCharacter(SelecetdCharacter);
                 Expedition.CharacterList.Remove(SelecetdCharacter);
+                (Application.Current.MainWindow.DataContext as MainWindowVM).GoldSettingVM.SelectOptions.Remove(character.Name);
+                if (character.IsGoldCheck)
+                    Expedition.GoldCheckCnt--;
                 // Count is reset and recounted, ending equal to the number of characters left.
                 // Example: deleting one of three characters leaves Priority 0 and 1 and Count 2.
                 Model.Character.Count = 0;
+                Expedition.TotalGold = 0;
                 for (int i = 0; i < Expedition.CharacterList.Count; i++)
                 {
                     Expedition.CharacterList[i].Priority = i;
+                    Expedition.TotalGold += Expedition.CharacterList[i].TotalGold;
                     if (Expedition.CharacterList[i].Key > Maxkey)
                     {
                         Maxkey = Expedition.CharacterList[i].Key;

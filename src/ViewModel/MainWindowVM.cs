@@ -765,7 +765,8 @@ namespace LoaCheck.ViewModel
 
         /// <summary>
         /// Adds one manual character at the end: the key is one past MaxKey and the priority equals
-        /// the current count. It is saved to the database before going into the list, and both
+        /// the current count. It is saved to the database before going into the list, its name goes
+        /// into the shared picker list, the six-character gold cap is applied to it, and both
         /// static counters go up together.
         /// </summary>
         public void AddCharacter(string _name, float _level, string _class)
@@ -779,6 +780,8 @@ namespace LoaCheck.ViewModel
             character.ComputeLevel();
             LoaCheck.Code.Database.Database.AddCharacter(character);
             Expedition.CharacterList.Add(character);
+            this.GoldSettingVM.SelectOptions.Add(_name);
+            Expedition.GoldCheckCnt = Expedition.GoldCheckCnt;
             Character.Count++;
             Character.MaxKey++;
 
