@@ -51,6 +51,9 @@ namespace LoaCheck.Code.Database
         };
         static readonly string[] Fields = StateFields.Concat(GoldFields).ToArray();
         static readonly string[] BaseFields = { "Key", "Priority", "Name", "Class", "Level", "IsGoldCheck", "TotalGold" };
+        static readonly string InsertCharacter = "INSERT OR REPLACE INTO \"Character\" ("
+            + string.Join(", ", BaseFields.Concat(Fields).Select(x => "\"" + x + "\""))
+            + ") VALUES (" + string.Join(", ", BaseFields.Concat(Fields).Select((x, i) => "@p" + i)) + ")";
 
         static readonly object _lock = new object();
         static string _createdFor;
@@ -214,9 +217,7 @@ namespace LoaCheck.Code.Database
                 object owner = Owner(character, name);
                 values.Add(Convert.ToInt64(owner.GetType().GetProperty(name).GetValue(owner)));
             }
-            string names = string.Join(", ", BaseFields.Concat(Fields).Select(x => "\"" + x + "\""));
-            string parameters = string.Join(", ", values.Select((x, i) => "@p" + i));
-            Execute(connection, "INSERT OR REPLACE INTO \"Character\" (" + names + ") VALUES (" + parameters + ")", values.ToArray());
+            Execute(connection, InsertCharacter, values.ToArray());
         }
 
         public static void AddCharacter(Character character)
