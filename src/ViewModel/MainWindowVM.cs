@@ -453,22 +453,26 @@ namespace LoaCheck.ViewModel
                         int prevDayOfYear, prevMonth, prevHour;
                         Database.LoadTime(out prevMonth, out prevDayOfYear, out prevHour);
                         DateTime nowDate = DateTime.Now;
-                        // The gap is measured in day-of-year only, so it counts on the year of the
-                        // current date and the stored month is not used here.
+                        // The gap is measured in day-of-year only; a stamp later in the year than
+                        // today was saved last year, so that year's length is added.
                         int dayOfYearGap = nowDate.DayOfYear - prevDayOfYear;
+                        if (dayOfYearGap < 0)
+                            dayOfYearGap += DateTime.IsLeapYear(nowDate.Year - 1) ? 366 : 365;
 
                         // Reset fires in three cases: same day, last saved before 06:00 and now
                         // past 06:00; a different day and now past 06:00; or two or more days
-                        // apart while it is still before 06:00. Between 00:00 and 06:00 the game
-                        // day has not turned yet, so a one-day gap at that hour does not count.
+                        // apart (one, when the save was before 06:00) while it is still before
+                        // 06:00. Between 00:00 and 06:00 the game day has not turned yet, so a
+                        // one-day gap from a save after 06:00 does not count at that hour.
                         if ((prevDayOfYear == nowDate.DayOfYear && prevHour >=0&& prevHour<6 && nowDate.Hour >= 6) ||
                                 (prevDayOfYear != nowDate.DayOfYear && nowDate.Hour >= 6) ||
-                                    (dayOfYearGap >= 2 && nowDate.Hour >= 0 && nowDate.Hour < 6))
+                                    ((dayOfYearGap >= 2 || dayOfYearGap == 1 && prevHour < 6) && nowDate.Hour >= 0 && nowDate.Hour < 6))
                             {
                                 // Number of missed resets to carry into the rest counters.
                                 // Example: saved on day 100 at 23:00 and opened on day 103 at
                                 // 08:00 gives 3; opened on day 103 at 04:00 instead gives 103 -
-                                // 100 - 1 = 2, because day 103's reset is still to come.
+                                // 100 - 1 = 2, because day 103's reset is still to come. A save
+                                // before 06:00 on an earlier day also missed that day's reset.
                                 int needToUpdateCnt = 0;
                                 if (prevDayOfYear == nowDate.DayOfYear && prevHour >= 0 && prevHour < 6 && nowDate.Hour >= 6)
                                 {
@@ -476,11 +480,15 @@ namespace LoaCheck.ViewModel
                                 }
                                 else if (prevDayOfYear != nowDate.DayOfYear && nowDate.Hour >= 6)
                                 {
-                                    needToUpdateCnt = nowDate.DayOfYear - prevDayOfYear;
+                                    needToUpdateCnt = dayOfYearGap;
                                 }
-                                else if (dayOfYearGap >= 2 && nowDate.Hour >= 0 && nowDate.Hour < 6)
+                                else if ((dayOfYearGap >= 2 || dayOfYearGap == 1 && prevHour < 6) && nowDate.Hour >= 0 && nowDate.Hour < 6)
                                 {
-                                    needToUpdateCnt = nowDate.DayOfYear - prevDayOfYear - 1;
+                                    needToUpdateCnt = dayOfYearGap - 1;
+                                }
+                                if (prevDayOfYear != nowDate.DayOfYear && prevHour < 6)
+                                {
+                                    needToUpdateCnt++;
                                 }
                                 // The new time is saved before counters change, so the next
                                 // one-second pass sees no gap and does not credit the same missed
@@ -489,18 +497,20 @@ namespace LoaCheck.ViewModel
 
                                 // Each missed reset adds one point per unchecked run, and every
                                 // kind is capped at 10. Example: a character with both chaos runs
-                                // unchecked over 3 missed days goes 0, 2, 4, 6.
+                                // unchecked over 3 missed days goes 0, 2, 4, 6. Only the first
+                                // missed reset closes the day of the last save; no run was checked
+                                // on the days after it, so those count every run.
                                 for (int i = 0; i < needToUpdateCnt; i++)
                                 {
                                     for (int j = 0; j < Expedition.CharacterList.Count; j++)
                                     {
-                                        Expedition.CharacterList[j].HomeWork.Daily.ChaosCnt += (Expedition.CharacterList[j].HomeWork.Daily.Chaos1 == false) ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.ChaosCnt += (Expedition.CharacterList[j].HomeWork.Daily.Chaos2 == false) ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.GuardianCnt += Expedition.CharacterList[j].HomeWork.Daily.Guardian1 == false ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.GuardianCnt += Expedition.CharacterList[j].HomeWork.Daily.Guardian2 == false ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += Expedition.CharacterList[j].HomeWork.Daily.Epona1 == false ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += Expedition.CharacterList[j].HomeWork.Daily.Epona2 == false ? 1 : 0;
-                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += Expedition.CharacterList[j].HomeWork.Daily.Epona3 == false ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.ChaosCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Chaos1 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.ChaosCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Chaos2 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.GuardianCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Guardian1 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.GuardianCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Guardian2 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Epona1 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Epona2 == false) ? 1 : 0;
+                                        Expedition.CharacterList[j].HomeWork.Daily.EponaCnt += (i > 0 || Expedition.CharacterList[j].HomeWork.Daily.Epona3 == false) ? 1 : 0;
                                         if(Expedition.CharacterList[j].HomeWork.Daily.EponaCnt > 10)
                                         {
                                             Expedition.CharacterList[j].HomeWork.Daily.EponaCnt = 10;
@@ -519,13 +529,14 @@ namespace LoaCheck.ViewModel
 
                                 }
                                 // The weekly reset falls on Wednesday at 06:00. With no visit
-                                // since then, the gap in days depends on today's weekday: reaching
-                                // Monday needs a gap of exactly 5, meaning the last save was the
-                                // Wednesday before. Only that exact gap is checked for each day.
+                                // since then, the gap in days depends on today's weekday: on
+                                // Monday the last save was 5 days ago, the Wednesday before, and
+                                // before its 06:00, or more than 5 days ago. Early Wednesday
+                                // counts back 7 days to the previous Wednesday.
                                 bool weekReset = false;
                                 if (nowDate.DayOfWeek == DayOfWeek.Monday)
                                 {
-                                    if (dayOfYearGap == 5)
+                                    if (dayOfYearGap > 5 || dayOfYearGap == 5 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
@@ -533,14 +544,14 @@ namespace LoaCheck.ViewModel
                                 }
                                 else if (nowDate.DayOfWeek == DayOfWeek.Tuesday)
                                 {
-                                    if (dayOfYearGap == 6)
+                                    if (dayOfYearGap > 6 || dayOfYearGap == 6 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
                                 }
                                 else if (nowDate.DayOfWeek == DayOfWeek.Thursday)
                                 {
-                                    if (dayOfYearGap == 1)
+                                    if (dayOfYearGap > 1 || dayOfYearGap == 1 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
@@ -548,7 +559,7 @@ namespace LoaCheck.ViewModel
                                 else if (nowDate.DayOfWeek == DayOfWeek.Friday)
                                 {
 
-                                    if (dayOfYearGap == 2)
+                                    if (dayOfYearGap > 2 || dayOfYearGap == 2 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
@@ -556,14 +567,21 @@ namespace LoaCheck.ViewModel
                                 else if (nowDate.DayOfWeek == DayOfWeek.Saturday)
                                 {
 
-                                    if (dayOfYearGap == 3)
+                                    if (dayOfYearGap > 3 || dayOfYearGap == 3 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
                                 }
                                 else if (nowDate.DayOfWeek == DayOfWeek.Sunday)
                                 {
-                                    if (dayOfYearGap == 4)
+                                    if (dayOfYearGap > 4 || dayOfYearGap == 4 && prevHour < 6)
+                                    {
+                                        weekReset = true;
+                                    }
+                                }
+                                else if (nowDate.DayOfWeek == DayOfWeek.Wednesday && nowDate.Hour < 6)
+                                {
+                                    if (dayOfYearGap > 7 || dayOfYearGap == 7 && prevHour < 6)
                                     {
                                         weekReset = true;
                                     }
