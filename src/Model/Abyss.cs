@@ -122,31 +122,32 @@ namespace LoaCheck.Model
                             }
                         }
 
-                        // Bought bonuses were charged at the old difficulty's price. Turning them
-                        // off here, while _iskayangelHard still holds the old value, refunds that
-                        // old price. They are then bought again below at the new price. Example:
-                        // stage 4 with the bonus on, going to hard, refunds 1000 and then charges
-                        // 1100.
-                        if (this.Kayangel1 && this.KayangelGoldPlus1)
-                        {
-                            kayangel1Gold = true;
-                            this.KayangelGoldPlus1 = false;
-                        }
-                        if (this.Kayangel2 && this.KayangelGoldPlus2)
-                        {
-                            kayangel2Gold = true;
-                            this.KayangelGoldPlus2 = false;
-                        }
-                        if (this.Kayangel3 && this.KayangelGoldPlus3)
-                        {
-                            kayangel3Gold = true;
-                            this.KayangelGoldPlus3 = false;
-                        }
-                        if (this.Kayangel4 && this.KayangelGoldPlus4)
-                        {
-                            kayangel4Gold = true;
-                            this.KayangelGoldPlus4 = false;
-                        }
+                    }
+
+                    // Bought bonuses were charged at the old difficulty's price. Turning them
+                    // off here, while _iskayangelHard still holds the old value, refunds that
+                    // old price. They are then bought again below at the new price. Example:
+                    // stage 4 with the bonus on, going to hard, refunds 1000 and then charges
+                    // 1100.
+                    if (this.Kayangel1 && this.KayangelGoldPlus1)
+                    {
+                        kayangel1Gold = true;
+                        this.KayangelGoldPlus1 = false;
+                    }
+                    if (this.Kayangel2 && this.KayangelGoldPlus2)
+                    {
+                        kayangel2Gold = true;
+                        this.KayangelGoldPlus2 = false;
+                    }
+                    if (this.Kayangel3 && this.KayangelGoldPlus3)
+                    {
+                        kayangel3Gold = true;
+                        this.KayangelGoldPlus3 = false;
+                    }
+                    if (this.Kayangel4 && this.KayangelGoldPlus4)
+                    {
+                        kayangel4Gold = true;
+                        this.KayangelGoldPlus4 = false;
                     }
 
                     // The backing field must change between the refund step and the re-buy step.
@@ -156,7 +157,7 @@ namespace LoaCheck.Model
                     _iskayangelHard = value;
 
 
-                    if (this.Character.IsGoldCheck && this.Character.HomeWork.Weekly.Abyss.KayangelGoldCheck)
+                    if (kayangel1Gold || kayangel2Gold || kayangel3Gold || kayangel4Gold)
                     {
                         // Only bonuses that were switched off above are switched back on, so a
                         // bonus that was not owned is never bought here.
@@ -249,29 +250,30 @@ namespace LoaCheck.Model
                                 this.Character.TotalGold += 2750;
                             }
                         }
-                        // Refunds each bought bonus at the old tower price before _isTowerHard
-                        // changes. Example: stage 3 with the bonus on, going to hard, refunds 900
-                        // and then charges 1500.
-                        if (this.IvoryTower1 && this.IvoryTowerGoldPlus1)
-                        {
-                            ivoryTower1Gold = true;
-                            this.IvoryTowerGoldPlus1 = false;
-                        }
-                        if (this.IvoryTower2 && this.IvoryTowerGoldPlus2)
-                        {
-                            ivoryTower2Gold = true;
-                            this.IvoryTowerGoldPlus2 = false;
-                        }
-                        if (this.IvoryTower3 && this.IvoryTowerGoldPlus3)
-                        {
-                            ivoryTower3Gold = true;
-                            this.IvoryTowerGoldPlus3 = false;
-                        }
-                        if (this.IvoryTower4 && this.IvoryTowerGoldPlus4)
-                        {
-                            ivoryTower4Gold = true;
-                            this.IvoryTowerGoldPlus4 = false;
-                        }
+                    }
+
+                    // Refunds each bought bonus at the old tower price before _isTowerHard
+                    // changes. Example: stage 3 with the bonus on, going to hard, refunds 900
+                    // and then charges 1500.
+                    if (this.IvoryTower1 && this.IvoryTowerGoldPlus1)
+                    {
+                        ivoryTower1Gold = true;
+                        this.IvoryTowerGoldPlus1 = false;
+                    }
+                    if (this.IvoryTower2 && this.IvoryTowerGoldPlus2)
+                    {
+                        ivoryTower2Gold = true;
+                        this.IvoryTowerGoldPlus2 = false;
+                    }
+                    if (this.IvoryTower3 && this.IvoryTowerGoldPlus3)
+                    {
+                        ivoryTower3Gold = true;
+                        this.IvoryTowerGoldPlus3 = false;
+                    }
+                    if (this.IvoryTower4 && this.IvoryTowerGoldPlus4)
+                    {
+                        ivoryTower4Gold = true;
+                        this.IvoryTowerGoldPlus4 = false;
                     }
 
                     // Must sit between the refund step and the re-buy step, because the
@@ -280,7 +282,7 @@ namespace LoaCheck.Model
 
                     // Re-buys only the bonuses switched off above, now at the hard or normal tower
                     // price.
-                    if (this.Character.IsGoldCheck && this.Character.HomeWork.Weekly.Abyss.IvoryTowerGoldCheck)
+                    if (ivoryTower1Gold || ivoryTower2Gold || ivoryTower3Gold || ivoryTower4Gold)
                     {
                         if (IvoryTower1 & ivoryTower1Gold)
                         {

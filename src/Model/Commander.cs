@@ -1130,21 +1130,21 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 1200;
                                 Character.TotalGold -= 1800;
                             }
-
-                            // Extras are unticked while _isHard still holds the old mode, so the
-                            // refund uses the price that was originally charged.
-                            if (ValtanPlus1)
-                            {
-                                ValtanPlus1 = false;
-                                a = true;
-                            }
-                            if (ValtanPlus2)
-                            {
-                                ValtanPlus2 = false;
-                                b = true;
-                            }
                         }
                     }
+                }
+
+                // Extras are unticked while _isHard still holds the old mode, so the
+                // refund uses the price that was originally charged.
+                if (ValtanPlus1)
+                {
+                    ValtanPlus1 = false;
+                    a = true;
+                }
+                if (ValtanPlus2)
+                {
+                    ValtanPlus2 = false;
+                    b = true;
                 }
 
                 // The flag is written between the two passes. If it moved before the first pass,
@@ -1152,24 +1152,15 @@ namespace LoaCheck.Model
                 // would use the old one.
                 _isHard[0] = value;
 
-                if (Character.IsGoldCheck)
+                // Only extras that were ticked before the switch are restored, so the
+                // buy state survives a change of mode.
+                if (!(ValtanPlus1) && a)
                 {
-                    if (Valtan)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.ValtanGoldCheck)
-                        {
-                            // Only extras that were ticked before the switch are restored, so the
-                            // buy state survives a change of mode.
-                            if (!(ValtanPlus1) && a)
-                            {
-                                ValtanPlus1 = true;
-                            }
-                            if (!(ValtanPlus2) && b)
-                            {
-                                ValtanPlus2 = true;
-                            }
-                        }
-                    }
+                    ValtanPlus1 = true;
+                }
+                if (!(ValtanPlus2) && b)
+                {
+                    ValtanPlus2 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -1206,48 +1197,39 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 1600;
                                 Character.TotalGold -= 2400;
                             }
-
-                            if (VvykasPlus1)
-                            {
-                                VvykasPlus1 = false;
-                                a = true;
-                            }
-                            if (VvykasPlus2)
-                            {
-                                VvykasPlus2 = false;
-                                b = true;
-                            }
-                            if (VvykasPlus3)
-                            {
-                                VvykasPlus3 = false;
-                                c = true;
-                            }
                         }
                     }
                 }
 
+                if (VvykasPlus1)
+                {
+                    VvykasPlus1 = false;
+                    a = true;
+                }
+                if (VvykasPlus2)
+                {
+                    VvykasPlus2 = false;
+                    b = true;
+                }
+                if (VvykasPlus3)
+                {
+                    VvykasPlus3 = false;
+                    c = true;
+                }
+
                 _isHard[1] = value;
 
-                if (Character.IsGoldCheck)
+                if (a)
                 {
-                    if (Vykas)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.VvykasGoldCheck)
-                        {
-                            if (a)
-                            {
-                                VvykasPlus1 = true;
-                            }
-                            if (b)
-                            {
-                                VvykasPlus2 = true;
-                            }
-                            if (c)
-                            {
-                                VvykasPlus3 = true;
-                            }
-                        }
-                    }
+                    VvykasPlus1 = true;
+                }
+                if (b)
+                {
+                    VvykasPlus2 = true;
+                }
+                if (c)
+                {
+                    VvykasPlus3 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -1298,39 +1280,30 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 4500;
                                 Character.TotalGold -= 5500;
                             }
-
-                            if (BrelshazaPlus1)
-                            {
-                                BrelshazaPlus1 = false;
-                                a = true;
-                            }
-                            if (BrelshazaPlus2)
-                            {
-                                BrelshazaPlus2 = false;
-                                b = true;
-                            }
                         }
                     }
                 }
 
+                if (BrelshazaPlus1)
+                {
+                    BrelshazaPlus1 = false;
+                    a = true;
+                }
+                if (BrelshazaPlus2)
+                {
+                    BrelshazaPlus2 = false;
+                    b = true;
+                }
+
                 _isHard[3] = value;
 
-                if (Character.IsGoldCheck)
+                if (a)
                 {
-                    if (Brelshaza1)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.BrelshazaGoldCheck)
-                        {
-                            if (a)
-                            {
-                                BrelshazaPlus1 = true;
-                            }
-                            if (b)
-                            {
-                                BrelshazaPlus2 = true;
-                            }
-                        }
-                    }
+                    BrelshazaPlus1 = true;
+                }
+                if (b)
+                {
+                    BrelshazaPlus2 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -1366,39 +1339,30 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 1500;
                                 Character.TotalGold -= 2000;
                             }
-
-                            if (BrelshazaPlus3)
-                            {
-                                BrelshazaPlus3 = false;
-                                a = true;
-                            }
-                            if (BrelshazaPlus4)
-                            {
-                                BrelshazaPlus4 = false;
-                                b = true;
-                            }
                         }
                     }
                 }
 
+                if (BrelshazaPlus3)
+                {
+                    BrelshazaPlus3 = false;
+                    a = true;
+                }
+                if (BrelshazaPlus4)
+                {
+                    BrelshazaPlus4 = false;
+                    b = true;
+                }
+
                 _isHard[4] = value;
 
-                if (Character.IsGoldCheck)
+                if (a)
                 {
-                    if (Brelshaza2)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.BrelshazaGoldCheck)
-                        {
-                            if (a)
-                            {
-                                BrelshazaPlus3 = true;
-                            }
-                            if (b)
-                            {
-                                BrelshazaPlus4 = true;
-                            }
-                        }
-                    }
+                    BrelshazaPlus3 = true;
+                }
+                if (b)
+                {
+                    BrelshazaPlus4 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -1434,39 +1398,30 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 2500;
                                 Character.TotalGold -= 3000;
                             }
-
-                            if (BrelshazaPlus5)
-                            {
-                                BrelshazaPlus5 = false;
-                                a = true;
-                            }
-                            if (BrelshazaPlus6)
-                            {
-                                BrelshazaPlus6 = false;
-                                b = true;
-                            }
                         }
                     }
                 }
 
+                if (BrelshazaPlus5)
+                {
+                    BrelshazaPlus5 = false;
+                    a = true;
+                }
+                if (BrelshazaPlus6)
+                {
+                    BrelshazaPlus6 = false;
+                    b = true;
+                }
+
                 _isHard[5] = value;
 
-                if (Character.IsGoldCheck)
+                if (a)
                 {
-                    if (Brelshaza3)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.BrelshazaGoldCheck)
-                        {
-                            if (a)
-                            {
-                                BrelshazaPlus5 = true;
-                            }
-                            if (b)
-                            {
-                                BrelshazaPlus6 = true;
-                            }
-                        }
-                    }
+                    BrelshazaPlus5 = true;
+                }
+                if (b)
+                {
+                    BrelshazaPlus6 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -1503,48 +1458,39 @@ namespace LoaCheck.Model
                                 Character.TotalGold += 5500;
                                 Character.TotalGold -= 7500;
                             }
-
-                            if (AkanPlus1)
-                            {
-                                AkanPlus1 = false;
-                                a = true;
-                            }
-                            if (AkanPlus2)
-                            {
-                                AkanPlus2 = false;
-                                b = true;
-                            }
-                            if (AkanPlus3)
-                            {
-                                AkanPlus3 = false;
-                                c = true;
-                            }
                         }
                     }
                 }
 
+                if (AkanPlus1)
+                {
+                    AkanPlus1 = false;
+                    a = true;
+                }
+                if (AkanPlus2)
+                {
+                    AkanPlus2 = false;
+                    b = true;
+                }
+                if (AkanPlus3)
+                {
+                    AkanPlus3 = false;
+                    c = true;
+                }
+
                 _isHard[6] = value;
 
-                if (Character.IsGoldCheck)
+                if (a)
                 {
-                    if (Akkan)
-                    {
-                        if (Character.HomeWork.Weekly.Commander.AkkanGoldCheck)
-                        {
-                            if (a)
-                            {
-                                AkanPlus1 = true;
-                            }
-                            if (b)
-                            {
-                                AkanPlus2 = true;
-                            }
-                            if (c)
-                            {
-                                AkanPlus3 = true;
-                            }
-                        }
-                    }
+                    AkanPlus1 = true;
+                }
+                if (b)
+                {
+                    AkanPlus2 = true;
+                }
+                if (c)
+                {
+                    AkanPlus3 = true;
                 }
 
                 Database.UpdateCharacter(Character);
@@ -2164,36 +2110,35 @@ namespace LoaCheck.Model
             EnableBrelshaza = EnableBrelshaza;
         }
         /// <summary>
-        /// Writes the backing fields directly, bypassing the IsHardN setters, so no gold is moved,
-        /// nothing is saved and no notification is raised. It should therefore run before any
-        /// rewards are added. It only ever sets flags to true, and index 2 is never set because
-        /// that raid has no hard variant.
+        /// Switches hard mode on through the IsHardN setters, so rewards and extras already
+        /// counted are re-priced as when the user switches, also on a level refresh. It only ever
+        /// sets flags to true, and index 2 is never set because that raid has no hard variant.
         /// </summary>
         public void ComputedHard(float level)
         {
             if (level >= 1445)
             {
-                _isHard[0] = true;
+                IsHard1 = true;
             }
-            if (level >= 1460)
+            if (level >= 1460 && !_isHard[1])
             {
-                _isHard[1] = true;
+                IsHard2 = true;
             }
-            if (level >= 1540)
+            if (level >= 1540 && !_isHard[3])
             {
-                _isHard[3] = true;
+                IsHard4 = true;
             }
-            if (level >= 1550)
+            if (level >= 1550 && !_isHard[4])
             {
-                _isHard[4] = true;
+                IsHard5 = true;
             }
-            if (level >= 1560)
+            if (level >= 1560 && !_isHard[5])
             {
-                _isHard[5] = true;
+                IsHard6 = true;
             }
-            if (level >= 1600)
+            if (level >= 1600 && !_isHard[6])
             {
-                _isHard[6] = true;
+                IsHard7 = true;
             }
         }
         /// <summary>
