@@ -44,8 +44,8 @@ namespace LoaCheck.View
 		ContentsOrder ContentsOrder;
 
 		/// <summary>
-		/// Maps each movable column's header text to its slot in AbyssOrder. Headers not listed
-		/// here are never saved.
+		/// Maps each movable column's header text to its declared column less one, the value
+		/// AbyssOrder stores for it. Headers not listed here are never saved.
 		/// </summary>
 		Dictionary<string, int> HeaderToIndex = new Dictionary<string, int>() { { "카드작6종", 0 }, { "카드작2종",1 }, { "카양겔", 2 }, { "상아탑",3 },{"아르고스",4} };
 		public AbyssCheck()

@@ -20,8 +20,8 @@ namespace LoaCheck.View
         private int startIndex = -1;
         private Point startPoint;
         /// <summary>
-        /// Maps each raid column header to its slot in ContentsOrder.CommanderOrder, so reordering
-        /// the columns can record where each raid now sits.
+        /// Maps each raid column header to its declared column less one, so reordering the
+        /// columns can record which raid now sits at each position of ContentsOrder.CommanderOrder.
         /// </summary>
         private Dictionary<string, int> HeaderToIndex = new Dictionary<string, int>
         {
