@@ -121,7 +121,6 @@ namespace LoaCheck.Model
                                 this.Character.TotalGold += 1700;
                             }
                         }
-
                     }
 
                     // Bought bonuses were charged at the old difficulty's price. Turning them
@@ -157,26 +156,23 @@ namespace LoaCheck.Model
                     _iskayangelHard = value;
 
 
-                    if (kayangel1Gold || kayangel2Gold || kayangel3Gold || kayangel4Gold)
+                    // Only bonuses that were switched off above are switched back on, so a
+                    // bonus that was not owned is never bought here.
+                    if (Kayangel1 & kayangel1Gold)
                     {
-                        // Only bonuses that were switched off above are switched back on, so a
-                        // bonus that was not owned is never bought here.
-                        if (Kayangel1 & kayangel1Gold)
-                        {
-                            this.KayangelGoldPlus1 = true;
-                        }
-                        if (Kayangel2 & kayangel2Gold)
-                        {
-                            this.KayangelGoldPlus2 = true;
-                        }
-                        if (Kayangel3 & kayangel3Gold)
-                        {
-                            this.KayangelGoldPlus3 = true;
-                        }
-                        if (Kayangel4 & kayangel4Gold)
-                        {
-                            this.KayangelGoldPlus4 = true;
-                        }
+                        this.KayangelGoldPlus1 = true;
+                    }
+                    if (Kayangel2 & kayangel2Gold)
+                    {
+                        this.KayangelGoldPlus2 = true;
+                    }
+                    if (Kayangel3 & kayangel3Gold)
+                    {
+                        this.KayangelGoldPlus3 = true;
+                    }
+                    if (Kayangel4 & kayangel4Gold)
+                    {
+                        this.KayangelGoldPlus4 = true;
                     }
 
                     Code.Database.Database.UpdateCharacter(Character);
@@ -282,24 +278,21 @@ namespace LoaCheck.Model
 
                     // Re-buys only the bonuses switched off above, now at the hard or normal tower
                     // price.
-                    if (ivoryTower1Gold || ivoryTower2Gold || ivoryTower3Gold || ivoryTower4Gold)
+                    if (IvoryTower1 & ivoryTower1Gold)
                     {
-                        if (IvoryTower1 & ivoryTower1Gold)
-                        {
-                            this.IvoryTowerGoldPlus1 = true;
-                        }
-                        if (IvoryTower2 & ivoryTower2Gold)
-                        {
-                            this.IvoryTowerGoldPlus2 = true;
-                        }
-                        if (IvoryTower3 & ivoryTower3Gold)
-                        {
-                            this.IvoryTowerGoldPlus3 = true;
-                        }
-                        if (IvoryTower4 & ivoryTower4Gold)
-                        {
-                            this.IvoryTowerGoldPlus4 = true;
-                        }
+                        this.IvoryTowerGoldPlus1 = true;
+                    }
+                    if (IvoryTower2 & ivoryTower2Gold)
+                    {
+                        this.IvoryTowerGoldPlus2 = true;
+                    }
+                    if (IvoryTower3 & ivoryTower3Gold)
+                    {
+                        this.IvoryTowerGoldPlus3 = true;
+                    }
+                    if (IvoryTower4 & ivoryTower4Gold)
+                    {
+                        this.IvoryTowerGoldPlus4 = true;
                     }
                     
                     Code.Database.Database.UpdateCharacter(Character);
