@@ -2,7 +2,6 @@ using LoaCheck.Code.Database;
 using LoaCheck.ViewModel;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Windows;
 
 namespace LoaCheck.Model
@@ -16,10 +15,6 @@ namespace LoaCheck.Model
     /// </summary>
     public class Commander : ViewModelBase
     {
-        #region ObservableCollection
-        private ObservableCollection<bool> tmp = new ObservableCollection<bool>() { false, false, false };
-        #endregion
-
         #region List
         /// <summary>
         /// Indexed per raid gate: 0 Valtan, 1 Vykas, 2 Kakul-Saydon, 3 to 5 Brelshaza gates 1 to 3,
@@ -1108,8 +1103,8 @@ namespace LoaCheck.Model
                 // mode changes. Example, Valtan switched to hard with extra 1 bought: -1200 +1800
                 // swaps the base reward (+600), unticking refunds the normal price (+300), and
                 // re-ticking charges the hard price (-450). The net change is +450.
-                bool a = false;
-                bool b = false;
+                bool plus1Bought = false;
+                bool plus2Bought = false;
                 if (Character.IsGoldCheck)
                 {
                     if (Valtan)
@@ -1139,12 +1134,12 @@ namespace LoaCheck.Model
                 if (ValtanPlus1)
                 {
                     ValtanPlus1 = false;
-                    a = true;
+                    plus1Bought = true;
                 }
                 if (ValtanPlus2)
                 {
                     ValtanPlus2 = false;
-                    b = true;
+                    plus2Bought = true;
                 }
 
                 // The flag is written between the two passes. If it moved before the first pass,
@@ -1154,11 +1149,11 @@ namespace LoaCheck.Model
 
                 // Only extras that were ticked before the switch are restored, so the
                 // buy state survives a change of mode.
-                if (!(ValtanPlus1) && a)
+                if (!(ValtanPlus1) && plus1Bought)
                 {
                     ValtanPlus1 = true;
                 }
-                if (!(ValtanPlus2) && b)
+                if (!(ValtanPlus2) && plus2Bought)
                 {
                     ValtanPlus2 = true;
                 }
@@ -1175,9 +1170,9 @@ namespace LoaCheck.Model
             }
             set
             {
-                bool a = false;
-                bool b = false;
-                bool c = false;
+                bool plus1Bought = false;
+                bool plus2Bought = false;
+                bool plus3Bought = false;
 
                 if (Character.IsGoldCheck)
                 {
@@ -1204,30 +1199,30 @@ namespace LoaCheck.Model
                 if (VvykasPlus1)
                 {
                     VvykasPlus1 = false;
-                    a = true;
+                    plus1Bought = true;
                 }
                 if (VvykasPlus2)
                 {
                     VvykasPlus2 = false;
-                    b = true;
+                    plus2Bought = true;
                 }
                 if (VvykasPlus3)
                 {
                     VvykasPlus3 = false;
-                    c = true;
+                    plus3Bought = true;
                 }
 
                 _isHard[1] = value;
 
-                if (a)
+                if (plus1Bought)
                 {
                     VvykasPlus1 = true;
                 }
-                if (b)
+                if (plus2Bought)
                 {
                     VvykasPlus2 = true;
                 }
-                if (c)
+                if (plus3Bought)
                 {
                     VvykasPlus3 = true;
                 }
@@ -1259,8 +1254,8 @@ namespace LoaCheck.Model
             }
             set
             {
-                bool a = false;
-                bool b = false;
+                bool plus1Bought = false;
+                bool plus2Bought = false;
 
                 if (Character.IsGoldCheck)
                 {
@@ -1287,21 +1282,21 @@ namespace LoaCheck.Model
                 if (BrelshazaPlus1)
                 {
                     BrelshazaPlus1 = false;
-                    a = true;
+                    plus1Bought = true;
                 }
                 if (BrelshazaPlus2)
                 {
                     BrelshazaPlus2 = false;
-                    b = true;
+                    plus2Bought = true;
                 }
 
                 _isHard[3] = value;
 
-                if (a)
+                if (plus1Bought)
                 {
                     BrelshazaPlus1 = true;
                 }
-                if (b)
+                if (plus2Bought)
                 {
                     BrelshazaPlus2 = true;
                 }
@@ -1318,8 +1313,8 @@ namespace LoaCheck.Model
             }
             set
             {
-                bool a = false;
-                bool b = false;
+                bool plus3Bought = false;
+                bool plus4Bought = false;
 
                 if (Character.IsGoldCheck)
                 {
@@ -1346,21 +1341,21 @@ namespace LoaCheck.Model
                 if (BrelshazaPlus3)
                 {
                     BrelshazaPlus3 = false;
-                    a = true;
+                    plus3Bought = true;
                 }
                 if (BrelshazaPlus4)
                 {
                     BrelshazaPlus4 = false;
-                    b = true;
+                    plus4Bought = true;
                 }
 
                 _isHard[4] = value;
 
-                if (a)
+                if (plus3Bought)
                 {
                     BrelshazaPlus3 = true;
                 }
-                if (b)
+                if (plus4Bought)
                 {
                     BrelshazaPlus4 = true;
                 }
@@ -1377,8 +1372,8 @@ namespace LoaCheck.Model
             }
             set
             {
-                bool a = false;
-                bool b = false;
+                bool plus5Bought = false;
+                bool plus6Bought = false;
 
                 if (Character.IsGoldCheck)
                 {
@@ -1405,21 +1400,21 @@ namespace LoaCheck.Model
                 if (BrelshazaPlus5)
                 {
                     BrelshazaPlus5 = false;
-                    a = true;
+                    plus5Bought = true;
                 }
                 if (BrelshazaPlus6)
                 {
                     BrelshazaPlus6 = false;
-                    b = true;
+                    plus6Bought = true;
                 }
 
                 _isHard[5] = value;
 
-                if (a)
+                if (plus5Bought)
                 {
                     BrelshazaPlus5 = true;
                 }
-                if (b)
+                if (plus6Bought)
                 {
                     BrelshazaPlus6 = true;
                 }
@@ -1436,9 +1431,9 @@ namespace LoaCheck.Model
             }
             set
             {
-                bool a = false;
-                bool b = false;
-                bool c = false;
+                bool plus1Bought = false;
+                bool plus2Bought = false;
+                bool plus3Bought = false;
 
                 if (Character.IsGoldCheck)
                 {
@@ -1465,30 +1460,30 @@ namespace LoaCheck.Model
                 if (AkanPlus1)
                 {
                     AkanPlus1 = false;
-                    a = true;
+                    plus1Bought = true;
                 }
                 if (AkanPlus2)
                 {
                     AkanPlus2 = false;
-                    b = true;
+                    plus2Bought = true;
                 }
                 if (AkanPlus3)
                 {
                     AkanPlus3 = false;
-                    c = true;
+                    plus3Bought = true;
                 }
 
                 _isHard[6] = value;
 
-                if (a)
+                if (plus1Bought)
                 {
                     AkanPlus1 = true;
                 }
-                if (b)
+                if (plus2Bought)
                 {
                     AkanPlus2 = true;
                 }
-                if (c)
+                if (plus3Bought)
                 {
                     AkanPlus3 = true;
                 }
