@@ -32,25 +32,25 @@ namespace LoaCheck.Model
         /// ever carries the current value. Example: changing it from 500 to 800 leaves TotalGold
         /// 300 lower. Writing the same value again has no net effect, but it still saves.
         /// </summary>
-        public int KayangelBusGold { get { return _busGold[0]; } set { this.Character.TotalGold += _busGold[0]; _busGold[0] = value; this.Character.TotalGold -= value; LoaCheck.Code.Database.Database.UpdateCharacter(Character); OnPropertyChanged(nameof(KayangelBusGold)); } }
-        public int IvoryTowerBusGold { get { return _busGold[1]; } set { this.Character.TotalGold += _busGold[1]; _busGold[1] = value; this.Character.TotalGold -= value; LoaCheck.Code.Database.Database.UpdateCharacter(Character); OnPropertyChanged(nameof(IvoryTowerBusGold)); } }
+        public int KayangelBusGold { get { return _busGold[0]; } set { this.Character.TotalGold += _busGold[0]; _busGold[0] = value; this.Character.TotalGold -= value; Database.UpdateCharacter(Character); OnPropertyChanged(nameof(KayangelBusGold)); } }
+        public int IvoryTowerBusGold { get { return _busGold[1]; } set { this.Character.TotalGold += _busGold[1]; _busGold[1] = value; this.Character.TotalGold -= value; Database.UpdateCharacter(Character); OnPropertyChanged(nameof(IvoryTowerBusGold)); } }
         /// <summary>
         /// A bought bonus costs gold, so turning it on lowers TotalGold and turning it off gives
         /// the same amount back. The price is read from IsKayangelHard at the moment of the change,
         /// so the difficulty setters must not change the backing field while bonuses are still on.
         /// The equality guard keeps a repeated set from charging twice.
         /// </summary>
-        public bool KayangelGoldPlus1 { get { return _kayangelGoldPlus[0]; } set { if (_kayangelGoldPlus[0] != value) { _kayangelGoldPlus[0] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 700; } else { Character.TotalGold -= 600; } } else { if (IsKayangelHard) { Character.TotalGold += 700; } else { Character.TotalGold += 600; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus1)); } } }
-        public bool KayangelGoldPlus2 { get { return _kayangelGoldPlus[1]; } set { if (_kayangelGoldPlus[1] != value) { _kayangelGoldPlus[1] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 700; } else { Character.TotalGold -= 600; } } else { if (IsKayangelHard) { Character.TotalGold += 700; } else { Character.TotalGold += 600; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus2)); } } }
-        public bool KayangelGoldPlus3 { get { return _kayangelGoldPlus[2]; } set { if (_kayangelGoldPlus[2] != value) { _kayangelGoldPlus[2] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 900; } else { Character.TotalGold -= 800; } } else { if (IsKayangelHard) { Character.TotalGold += 900; } else { Character.TotalGold += 800; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus3)); } } }
-        public bool KayangelGoldPlus4 { get { return _kayangelGoldPlus[3]; } set { if (_kayangelGoldPlus[3] != value) { _kayangelGoldPlus[3] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 1100; } else { Character.TotalGold -= 1000; } } else { if (IsKayangelHard) { Character.TotalGold += 1100; } else { Character.TotalGold += 1000; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus4)); } } }
+        public bool KayangelGoldPlus1 { get { return _kayangelGoldPlus[0]; } set { if (_kayangelGoldPlus[0] != value) { _kayangelGoldPlus[0] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 700; } else { Character.TotalGold -= 600; } } else { if (IsKayangelHard) { Character.TotalGold += 700; } else { Character.TotalGold += 600; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus1)); } } }
+        public bool KayangelGoldPlus2 { get { return _kayangelGoldPlus[1]; } set { if (_kayangelGoldPlus[1] != value) { _kayangelGoldPlus[1] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 700; } else { Character.TotalGold -= 600; } } else { if (IsKayangelHard) { Character.TotalGold += 700; } else { Character.TotalGold += 600; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus2)); } } }
+        public bool KayangelGoldPlus3 { get { return _kayangelGoldPlus[2]; } set { if (_kayangelGoldPlus[2] != value) { _kayangelGoldPlus[2] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 900; } else { Character.TotalGold -= 800; } } else { if (IsKayangelHard) { Character.TotalGold += 900; } else { Character.TotalGold += 800; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus3)); } } }
+        public bool KayangelGoldPlus4 { get { return _kayangelGoldPlus[3]; } set { if (_kayangelGoldPlus[3] != value) { _kayangelGoldPlus[3] = value; if (value) { if (IsKayangelHard) { Character.TotalGold -= 1100; } else { Character.TotalGold -= 1000; } } else { if (IsKayangelHard) { Character.TotalGold += 1100; } else { Character.TotalGold += 1000; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldPlus4)); } } }
         /// <summary>
         /// Same charge-and-refund rule as KayangelGoldPlus1, with the price taken from IsTowerHard.
         /// </summary>
-        public bool IvoryTowerGoldPlus1 { get { return _ivoryTowerGoldPlus[0]; } set { if (_ivoryTowerGoldPlus[0] != value) { _ivoryTowerGoldPlus[0] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1000; } else { Character.TotalGold -= 700; } } else { if (IsTowerHard) { Character.TotalGold += 1000; } else { Character.TotalGold += 700; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus1)); } } }
-        public bool IvoryTowerGoldPlus2 { get { return _ivoryTowerGoldPlus[1]; } set { if (_ivoryTowerGoldPlus[1] != value) { _ivoryTowerGoldPlus[1] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1000; } else { Character.TotalGold -= 800; } } else { if (IsTowerHard) { Character.TotalGold += 1000; } else { Character.TotalGold += 800; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus2)); } } }
-        public bool IvoryTowerGoldPlus3 { get { return _ivoryTowerGoldPlus[2]; } set { if (_ivoryTowerGoldPlus[2] != value) { _ivoryTowerGoldPlus[2] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1500; } else { Character.TotalGold -= 900; } } else { if (IsTowerHard) { Character.TotalGold += 1500; } else { Character.TotalGold += 900; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus3)); } } }
-        public bool IvoryTowerGoldPlus4 { get { return _ivoryTowerGoldPlus[3]; } set { if (_ivoryTowerGoldPlus[3] != value) { _ivoryTowerGoldPlus[3] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 2000; } else { Character.TotalGold -= 1100; } } else { if (IsTowerHard) { Character.TotalGold += 2000; } else { Character.TotalGold += 1100; } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus4)); } } }
+        public bool IvoryTowerGoldPlus1 { get { return _ivoryTowerGoldPlus[0]; } set { if (_ivoryTowerGoldPlus[0] != value) { _ivoryTowerGoldPlus[0] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1000; } else { Character.TotalGold -= 700; } } else { if (IsTowerHard) { Character.TotalGold += 1000; } else { Character.TotalGold += 700; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus1)); } } }
+        public bool IvoryTowerGoldPlus2 { get { return _ivoryTowerGoldPlus[1]; } set { if (_ivoryTowerGoldPlus[1] != value) { _ivoryTowerGoldPlus[1] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1000; } else { Character.TotalGold -= 800; } } else { if (IsTowerHard) { Character.TotalGold += 1000; } else { Character.TotalGold += 800; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus2)); } } }
+        public bool IvoryTowerGoldPlus3 { get { return _ivoryTowerGoldPlus[2]; } set { if (_ivoryTowerGoldPlus[2] != value) { _ivoryTowerGoldPlus[2] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 1500; } else { Character.TotalGold -= 900; } } else { if (IsTowerHard) { Character.TotalGold += 1500; } else { Character.TotalGold += 900; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus3)); } } }
+        public bool IvoryTowerGoldPlus4 { get { return _ivoryTowerGoldPlus[3]; } set { if (_ivoryTowerGoldPlus[3] != value) { _ivoryTowerGoldPlus[3] = value; if (value) { if (IsTowerHard) { Character.TotalGold -= 2000; } else { Character.TotalGold -= 1100; } } else { if (IsTowerHard) { Character.TotalGold += 2000; } else { Character.TotalGold += 1100; } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldPlus4)); } } }
         private bool _isTowerHard;
         private bool _iskayangelHard;
         public bool IsKayangelHard
@@ -175,7 +175,7 @@ namespace LoaCheck.Model
                         this.KayangelGoldPlus4 = true;
                     }
 
-                    Code.Database.Database.UpdateCharacter(Character);
+                    Database.UpdateCharacter(Character);
                     OnPropertyChanged(nameof(IsKayangelHard));
                 }
             }
@@ -295,7 +295,7 @@ namespace LoaCheck.Model
                         this.IvoryTowerGoldPlus4 = true;
                     }
                     
-                    Code.Database.Database.UpdateCharacter(Character);
+                    Database.UpdateCharacter(Character);
                     OnPropertyChanged(nameof(IsTowerHard));
                 }
             }
@@ -306,22 +306,22 @@ namespace LoaCheck.Model
         /// skipped when the character's own IsGoldCheck is off. The setter does not check whether
         /// the character is already at a count limit.
         /// </summary>
-        public bool IvoryTowerGoldCheck { get { return _ivoryTowerGoldCheck; } set { if (_ivoryTowerGoldCheck != value) { _ivoryTowerGoldCheck = value; if (this.Character.IsGoldCheck) { if (value) { this.Character.TopContentsGoldCnt++; if (IvoryTower1) { ComputedGold(2); } if (IvoryTower2) { ComputedGold(3); } if (IvoryTower3) { ComputedGold(4); } if (IvoryTower4) { ComputedGold(5); } } else { this.Character.TopContentsGoldCnt--; if (IvoryTower1) { ComputedInvGold(2); } if (IvoryTower2) { ComputedInvGold(3); } if (IvoryTower3) { ComputedInvGold(4); } if (IvoryTower4) { ComputedInvGold(5); } } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldCheck)); } } }
+        public bool IvoryTowerGoldCheck { get { return _ivoryTowerGoldCheck; } set { if (_ivoryTowerGoldCheck != value) { _ivoryTowerGoldCheck = value; if (this.Character.IsGoldCheck) { if (value) { this.Character.TopContentsGoldCnt++; if (IvoryTower1) { ComputedGold(2); } if (IvoryTower2) { ComputedGold(3); } if (IvoryTower3) { ComputedGold(4); } if (IvoryTower4) { ComputedGold(5); } } else { this.Character.TopContentsGoldCnt--; if (IvoryTower1) { ComputedInvGold(2); } if (IvoryTower2) { ComputedInvGold(3); } if (IvoryTower3) { ComputedInvGold(4); } if (IvoryTower4) { ComputedInvGold(5); } } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(IvoryTowerGoldCheck)); } } }
         /// <summary>
         /// Same rule as IvoryTowerGoldCheck, for the Kayangel stages using types 6 to 9.
         /// </summary>
-        public bool KayangelGoldCheck { get { return _kayangelGoldCheck; } set { if (_kayangelGoldCheck != value) { _kayangelGoldCheck = value; if (this.Character.IsGoldCheck) { if (value) { this.Character.TopContentsGoldCnt++; if (Kayangel1) { ComputedGold(6); } if (Kayangel2) { ComputedGold(7); } if (Kayangel3) { ComputedGold(8); } if (Kayangel4) { ComputedGold(9); } } else { this.Character.TopContentsGoldCnt--; if (Kayangel1) { ComputedInvGold(6); } if (Kayangel2) { ComputedInvGold(7); } if (Kayangel3) { ComputedInvGold(8); } if (Kayangel4) { ComputedInvGold(9); } } } LoaCheck.Code.Database.Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldCheck)); } } }
+        public bool KayangelGoldCheck { get { return _kayangelGoldCheck; } set { if (_kayangelGoldCheck != value) { _kayangelGoldCheck = value; if (this.Character.IsGoldCheck) { if (value) { this.Character.TopContentsGoldCnt++; if (Kayangel1) { ComputedGold(6); } if (Kayangel2) { ComputedGold(7); } if (Kayangel3) { ComputedGold(8); } if (Kayangel4) { ComputedGold(9); } } else { this.Character.TopContentsGoldCnt--; if (Kayangel1) { ComputedInvGold(6); } if (Kayangel2) { ComputedInvGold(7); } if (Kayangel3) { ComputedInvGold(8); } if (Kayangel4) { ComputedInvGold(9); } } } Database.UpdateCharacter(this.Character); OnPropertyChanged(nameof(KayangelGoldCheck)); } } }
         /// <summary>
         /// The visibility list is changed in place, so assigning Complete to itself is what raises
         /// the change notice for the display. Unlike the other setters, this one has no equality
         /// guard, so each set saves again.
         /// </summary>
-        public bool CardSix { get { return _cardSix; } set { _cardSix = value; if (value) { _complete[0] = Visibility.Visible; } else { _complete[0] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(CardSix)); LoaCheck.Code.Database.Database.UpdateCharacter(Character); } }
+        public bool CardSix { get { return _cardSix; } set { _cardSix = value; if (value) { _complete[0] = Visibility.Visible; } else { _complete[0] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(CardSix)); Database.UpdateCharacter(Character); } }
         /// <summary>
         /// There is no equality guard here. Setting the same value twice credits or debits the type
         /// 0 gold twice. That gold is only paid within the level range checked in ComputedGold.
         /// </summary>
-        public bool CardTwo { get { return _cardTwo; } set { _cardTwo = value; if (value) { if (this.Character.IsGoldCheck) { ComputedGold(0); } _complete[1] = Visibility.Visible; } else { if (this.Character.IsGoldCheck) { ComputedInvGold(0); } _complete[1] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(CardTwo)); LoaCheck.Code.Database.Database.UpdateCharacter(Character); } }
+        public bool CardTwo { get { return _cardTwo; } set { _cardTwo = value; if (value) { if (this.Character.IsGoldCheck) { ComputedGold(0); } _complete[1] = Visibility.Visible; } else { if (this.Character.IsGoldCheck) { ComputedInvGold(0); } _complete[1] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(CardTwo)); Database.UpdateCharacter(Character); } }
         /// <summary>
         /// Stages are cumulative. Clearing stage 1 cascades off stages 2 to 4 first. Each of those
         /// setters removes its own gold and its own bonus. After that, stage 1's gold, its bonus
@@ -369,7 +369,7 @@ namespace LoaCheck.Model
                 }
                 _kayangel1 = value;
                 OnPropertyChanged(nameof(Kayangel1));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         /// <summary>
@@ -415,7 +415,7 @@ namespace LoaCheck.Model
                 }
                 _kayangel2 = value;
                 OnPropertyChanged(nameof(Kayangel2));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         public bool Kayangel3
@@ -455,7 +455,7 @@ namespace LoaCheck.Model
                 }
                 _kayangel3 = value;
                 OnPropertyChanged(nameof(Kayangel3));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         /// <summary>
@@ -510,7 +510,7 @@ namespace LoaCheck.Model
                 InvComplete = InvComplete;
                 Complete = Complete;
                 OnPropertyChanged(nameof(Kayangel4));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
 
@@ -556,7 +556,7 @@ namespace LoaCheck.Model
                 }
                 _ivoryTower1 = value;
                 OnPropertyChanged(nameof(IvoryTower1));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         public bool IvoryTower2
@@ -596,7 +596,7 @@ namespace LoaCheck.Model
                 }
                 _ivoryTower2 = value;
                 OnPropertyChanged(nameof(IvoryTower2));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         public bool IvoryTower3
@@ -636,7 +636,7 @@ namespace LoaCheck.Model
                 }
                 _ivoryTower3 = value;
                 OnPropertyChanged(nameof(IvoryTower3));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         /// <summary>
@@ -688,7 +688,7 @@ namespace LoaCheck.Model
                 InvComplete = InvComplete;
                 Complete = Complete;
                 OnPropertyChanged(nameof(IvoryTower4));
-                LoaCheck.Code.Database.Database.UpdateCharacter(Character);
+                Database.UpdateCharacter(Character);
             }
         }
         public bool EnableIvoryTower { get { return _enableIvoryTower; } set { _enableIvoryTower = value; OnPropertyChanged(nameof(EnableIvoryTower)); } }
@@ -697,7 +697,7 @@ namespace LoaCheck.Model
         /// it is debited by that same rule. If the level crosses the limit between checking and
         /// unchecking, TotalGold is left uneven.
         /// </summary>
-        public bool Argos { get { return _argos; } set { _argos = value; if (value) { if (this.Character.IsGoldCheck) { ComputedGold(1); } _complete[4] = Visibility.Visible; } else { if (this.Character.IsGoldCheck) { ComputedInvGold(1); } _complete[4] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(Argos)); LoaCheck.Code.Database.Database.UpdateCharacter(Character); } }
+        public bool Argos { get { return _argos; } set { _argos = value; if (value) { if (this.Character.IsGoldCheck) { ComputedGold(1); } _complete[4] = Visibility.Visible; } else { if (this.Character.IsGoldCheck) { ComputedInvGold(1); } _complete[4] = Visibility.Hidden; } Complete = Complete; OnPropertyChanged(nameof(Argos)); Database.UpdateCharacter(Character); } }
         public List<Visibility> Complete { get { return _complete; } set { _complete = value; OnPropertyChanged(nameof(Complete)); } }
         public List<Visibility> InvComplete { get { return _invComplete; } set { _invComplete = value; OnPropertyChanged(nameof(InvComplete)); } }
         private List<int> _busGold = new List<int> { 0, 0 };

@@ -1,3 +1,4 @@
+using LoaCheck.Code.Database;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -270,7 +271,7 @@ namespace LoaCheck.Model
                 }
                 // Every change of the gold check is saved straight away, after the gold values are
                 // updated.
-                LoaCheck.Code.Database.Database.UpdateCharacter(this);
+                Database.UpdateCharacter(this);
                 OnPropertyChanged("IsGoldCheck");
             }
         }

@@ -1,3 +1,4 @@
+using LoaCheck.Code.Database;
 using LoaCheck.ViewModel;
 using System.Collections.ObjectModel;
 
@@ -77,7 +78,7 @@ namespace LoaCheck.Model
             set
             {
                 _challangeGuardian = value;
-                LoaCheck.Code.Database.Database.UpdateExpedition(this);
+                Database.UpdateExpedition(this);
                 OnPropertyChanged("ChallangeGuardian");
             }
         }
@@ -87,7 +88,7 @@ namespace LoaCheck.Model
             set
             {
                 _challangeAbyss = value;
-                LoaCheck.Code.Database.Database.UpdateExpedition(this);
+                Database.UpdateExpedition(this);
                 OnPropertyChanged("ChallangeAbyss");
             }
         }

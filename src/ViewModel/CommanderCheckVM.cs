@@ -9,7 +9,7 @@ namespace LoaCheck.ViewModel
 {
     public class CommanderCheckVM : ViewModelBase
     {
-        private LoaCheck.Model.Expedition _expedition = new Model.Expedition();
+        private Expedition _expedition = new Expedition();
         private Character _selectedCharacter;
         private ICommand _deleteCommand;
 
@@ -57,7 +57,7 @@ namespace LoaCheck.ViewModel
         }
         #endregion
 
-        public CommanderCheckVM(LoaCheck.Model.Expedition expedition)
+        public CommanderCheckVM(Expedition expedition)
         {
             Expedition = expedition;
         }

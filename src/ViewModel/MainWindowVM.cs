@@ -382,7 +382,7 @@ namespace LoaCheck.ViewModel
         public void Init()
         {
             this.Expedition = Database.LoadDB();
-            this.Memo = LoaCheck.Code.Database.Database.LoadMemo();
+            this.Memo = Database.LoadMemo();
             this.RestGageSetingVM = new RestGageSetingVM();
             this.GoldSettingVM = new GoldSettingVM();
             this.DifficultyCheckVM = new DifficultyCheckVM();
@@ -412,7 +412,7 @@ namespace LoaCheck.ViewModel
             // empty expedition, level lookup has nothing to update.
             if (apiKey != null && apiKey != "" && Expedition.CharacterList.Count != 0)
             {
-                LoaCheck.Code.LoaAPI.GetLevel(characterName, serverName, apiKey);
+                LoaAPI.GetLevel(characterName, serverName, apiKey);
             }
             this.CharacterAddVM2 = new CharacterAddVM2();
             // This background thread checks once a second for the morning 06:00 reset, but only
@@ -683,7 +683,7 @@ namespace LoaCheck.ViewModel
                                     Expedition.CharacterList[i].HomeWork.Daily.PreveponaCnt2 = 0;
                                     Expedition.CharacterList[i].HomeWork.Daily.PrevguardianCnt2 = 0;
 
-                                    LoaCheck.Code.Database.Database.UpdateCharacter(Expedition.CharacterList[i]);
+                                    Database.UpdateCharacter(Expedition.CharacterList[i]);
                                     
                                 }
                             }
@@ -796,7 +796,7 @@ namespace LoaCheck.ViewModel
             character.Level = _level;
             character.Class = _class;
             character.ComputeLevel();
-            LoaCheck.Code.Database.Database.AddCharacter(character);
+            Database.AddCharacter(character);
             Expedition.CharacterList.Add(character);
             this.GoldSettingVM.SelectOptions.Add(_name);
             Expedition.GoldCheckCnt = Expedition.GoldCheckCnt;
