@@ -72,7 +72,7 @@ namespace LoaCheck.ViewModel
         {
             // Starts below any key so the first character's key is always taken. If the list is
             // now empty, MaxKey is left at int.MinValue and Count at 0.
-            int Maxkey = int.MinValue;
+            int maxKey = int.MinValue;
             if (SelecetdCharacter != null)
             {
                 // The database row is removed before the list entry; both use the same selected
@@ -91,13 +91,13 @@ namespace LoaCheck.ViewModel
                 {
                     Expedition.CharacterList[i].Priority = i;
                     Expedition.TotalGold += Expedition.CharacterList[i].TotalGold;
-                    if (Expedition.CharacterList[i].Key > Maxkey)
+                    if (Expedition.CharacterList[i].Key > maxKey)
                     {
-                        Maxkey = Expedition.CharacterList[i].Key;
+                        maxKey = Expedition.CharacterList[i].Key;
                     }
                     Model.Character.Count++;
                 }
-                Model.Character.MaxKey = Maxkey;
+                Model.Character.MaxKey = maxKey;
             }
         }
         #endregion

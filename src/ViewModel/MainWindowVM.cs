@@ -39,7 +39,7 @@ namespace LoaCheck.ViewModel
         bool _isDifficaltyChecked;
         bool _isMemoChecked;
         double _height;
-        int _cnt;
+        int _nextKey;
         List<Character> characters = new List<Character>();
         Setting Setting { get; set; } = new Setting();
 
@@ -418,7 +418,7 @@ namespace LoaCheck.ViewModel
             // This background thread checks once a second for the morning 06:00 reset, but only
             // when an API key is stored. IsBackground lets the process exit without stopping the
             // thread. It changes Expedition from off the UI thread.
-            Thread thd0 = new Thread(delegate ()
+            Thread resetThread = new Thread(delegate ()
             {
                 bool start = false;
                 // This fixes the stored day stamp once at startup. It rebuilds the last saved date
@@ -751,14 +751,14 @@ namespace LoaCheck.ViewModel
                 }
 
             });
-            thd0.IsBackground = true;
-            thd0.Start();
+            resetThread.IsBackground = true;
+            resetThread.Start();
         }
 
 
         /// <summary>
         /// Buffers a character returned by the web service into the pending list without saving it.
-        /// Keys come from the local _cnt counter. SetExpedition reassigns the order and then clears
+        /// Keys come from the _nextKey counter. SetExpedition reassigns the order and then clears
         /// the list.
         /// </summary>
         public void GetCharacter(CharacterItem characterItem)
@@ -771,9 +771,9 @@ namespace LoaCheck.ViewModel
             character.Name = characterItem.CharacterName;
             character.Level = (float)Convert.ToDouble(characterItem.ItemAvgLevel);
             character.Class = characterItem.CharacterClassName;
-            character.Key = _cnt;
+            character.Key = _nextKey;
             character.ComputeLevel();
-            _cnt++;
+            _nextKey++;
             characters.Add(character);
             Character.Count++;
             Character.MaxKey++;
@@ -856,7 +856,7 @@ namespace LoaCheck.ViewModel
                 Character.MaxKey = Math.Max(Character.MaxKey, characters[i].Key);
             }
             characters.Clear();
-            _cnt = 0;
+            _nextKey = 0;
             Expedition.ServerName = CharacterAddVM.ServerName;
             Expedition.GoldCheckCnt = 0;
             Expedition.TotalGold = 0;
