@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Input;
 
 namespace LoaCheck.ViewModel
@@ -129,14 +128,12 @@ namespace LoaCheck.ViewModel
         /// </summary>
         public void KeyDownMethod(object sender, object e)
         {
-            var ComboBox = (ComboBox)sender;
+            var comboBox = (ComboBox)sender;
             var eKeyEvent = e as KeyEventArgs;
-            var dataView = (CollectionView)CollectionViewSource.GetDefaultView(ComboBox.ItemsSource);
-            var txt = ComboBox.Template.FindName("PART_EditableTextBox", ComboBox) as TextBox;
-            var textValue = txt.Text;
+            var txt = comboBox.Template.FindName("PART_EditableTextBox", comboBox) as TextBox;
 
             // Navigation and confirm keys leave the current filter and selection alone.
-            if (eKeyEvent.Key == Key.Return || eKeyEvent.Key == Key.Tab || eKeyEvent.Key == Key.Return ||
+            if (eKeyEvent.Key == Key.Return || eKeyEvent.Key == Key.Tab ||
                eKeyEvent.Key == Key.Up || eKeyEvent.Key == Key.Down || eKeyEvent.Key == Key.Left || eKeyEvent.Key == Key.Right)
             {
                 return;
@@ -144,21 +141,21 @@ namespace LoaCheck.ViewModel
             else if (eKeyEvent.Key == Key.Back)
             {
                 // Backspace clears the selection and the filter, showing the full list again.
-                ComboBox.SelectedIndex = -1;
-                ComboBox.Items.Filter = null;
+                comboBox.SelectedIndex = -1;
+                comboBox.Items.Filter = null;
                 return;
             }
             else
             {
                 if (txt.Text != "")
                 {
-                    ComboBox.IsDropDownOpen = true;
+                    comboBox.IsDropDownOpen = true;
                     // The filter closure reads txt.Text at filter time, so it always uses the
                     // current text.
-                    ComboBox.Items.Filter = o =>
+                    comboBox.Items.Filter = o =>
                     {
 
-                        if (o is System.String)
+                        if (o is string)
                         {
                             string tmp = o.ToString();
                             if (tmp == "" || tmp == null)
@@ -174,7 +171,7 @@ namespace LoaCheck.ViewModel
 
                             // Looks up the display text through reflection on DisplayMemberPath;
                             // items without that property never match.
-                            PropertyInfo propertyInfo = o.GetType().GetProperty(ComboBox.DisplayMemberPath);
+                            PropertyInfo propertyInfo = o.GetType().GetProperty(comboBox.DisplayMemberPath);
                             if (propertyInfo != null)
                             {
                                 object propertyValue = propertyInfo.GetValue(o, null);
