@@ -183,7 +183,7 @@ namespace LoaCheck.View
 				this.tmpColumns.Add(temp);
 			}
 
-			var temp2 = new GridViewColumn()
+			var last = new GridViewColumn()
 			{
 				Header = (this.listbox.View as GridView).Columns[6].Header,
 				CellTemplate = (this.listbox.View as GridView).Columns[6].CellTemplate,
@@ -192,7 +192,7 @@ namespace LoaCheck.View
 				HeaderContainerStyle = (this.listbox.View as GridView).Columns[6].HeaderContainerStyle,
 				HeaderTemplate = (this.listbox.View as GridView).Columns[6].HeaderTemplate,
 			};
-			this.tmpColumns.Add(temp2);
+			this.tmpColumns.Add(last);
 
 			(this.listbox.View as GridView).Columns.Clear();
 			for (int i = 0; i < this.tmpColumns.Count; i++)

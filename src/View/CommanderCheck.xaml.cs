@@ -342,7 +342,7 @@ namespace LoaCheck.View
                     // having selected that row before the move.
                     this.startIndex = this.listbox.SelectedIndex;
                     var dataObj = new DataObject("Character", line);
-                    var dragStatus = DragDrop.DoDragDrop(item, dataObj, DragDropEffects.Move | DragDropEffects.Copy);
+                    DragDrop.DoDragDrop(item, dataObj, DragDropEffects.Move | DragDropEffects.Copy);
                 }
             }
         }
